@@ -20,6 +20,11 @@ namespace MultiMonitor2022
     {
         public static void OpenWindow(Rectangle monitor, string imgPath, int w, bool stretch = false, IGame? game = null, bool rotate = false, double Box3Dzoom = 3) // Method to open an image in a new window.
         {
+            OpenWindow(ref SetupImages.tempImage, monitor, imgPath, stretch, game, Box3Dzoom);
+        }
+        // Opens the window and keeps its handle in slot: the setup's test window, or one of SystemEvents' two.
+        public static void OpenWindow(ref IntPtr slot, Rectangle monitor, string imgPath, bool stretch, IGame game, double Box3Dzoom)
+        {
             IntPtr hWnd;//makes a new intpointer to store the window handle after showing it
             try
             {
@@ -74,8 +79,8 @@ namespace MultiMonitor2022
             }
             // The previous window closes only after the new one is shown, and stays open when
             // opening failed.
-            CloseWindow(SetupImages.tempImage); // Close the previous window.
-            SetupImages.tempImage = hWnd; // Store the new window's handle.
+            CloseWindow(slot); // Close the previous window.
+            slot = hWnd; // Store the new window's handle.
         }
         public static void CloseWindow(IntPtr hWnd) // Method to close a window by its handle.
         {

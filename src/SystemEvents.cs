@@ -1,4 +1,3 @@
-using Microsoft.WindowsAPICodePack.Shell;
 using MultiMonitor2022.Common;
 using MultiMonitor2022.Model.Settings;
 using System;
@@ -176,10 +175,10 @@ namespace MultiMonitor2022
                 if (UseLB3)
                 {
                     LB3numberMonitor = Convert.ToInt32(LB3number) - 1;
-                    // The bounds are read before CheckMonitors runs. An index outside AllScreens
-                    // throws here, not in the check.
-                    LB3monitor = System.Windows.Forms.Screen.AllScreens[LB3numberMonitor].Bounds;
                     allGoodLB3 = Common.Methods.CheckMonitors("LB3", LB3numberMonitor);
+                    // Only read the bounds after CheckMonitors passes, because a bad index would
+                    // throw here.
+                    if (allGoodLB3) LB3monitor = System.Windows.Forms.Screen.AllScreens[LB3numberMonitor].Bounds;
                     Common.Methods.Log($"\tLB3Mon WxH = {LB3monitor.Width} x {LB3monitor.Height}\n\tAll Good 3 = {allGoodLB3}\n");
                 }
                 else Common.Methods.Log("LaunchBox 3rd monitor is turned off in Settings\n");
