@@ -38,7 +38,17 @@ namespace LaunchBox
                 .Where(t => t.IsClass && !t.IsAbstract && pluginTypes.Any(p => p.IsAssignableFrom(t)))
                 .Select(Activator.CreateInstance).ToList();
             List<IBigBoxThemeElementPlugin> themeElements = plugins.OfType<IBigBoxThemeElementPlugin>().ToList();
-            void Raise(string eventType) => plugins.OfType<ISystemEventsPlugin>().ToList().ForEach(p => p.OnEventRaised(eventType));
+            // A plugin's error, such as selecting a game before the setup has saved Settings.xml, is
+            // shown rather than ending the host.
+            TextBlock status = new TextBlock { Margin = new Thickness(4) };
+            void Raise(string eventType)
+            {
+                foreach (ISystemEventsPlugin plugin in plugins.OfType<ISystemEventsPlugin>())
+                {
+                    try { plugin.OnEventRaised(eventType); }
+                    catch (Exception e) { status.Text = eventType + ": " + e.Message; }
+                }
+            }
             void RaiseForGame(string eventType) { if (state.SelectedGame != null) Raise(eventType); }
 
             StackPanel bar = new StackPanel { Orientation = Orientation.Horizontal };
@@ -83,7 +93,9 @@ namespace LaunchBox
 
             DockPanel panel = new DockPanel();
             DockPanel.SetDock(bar, Dock.Top);
+            DockPanel.SetDock(status, Dock.Bottom);
             panel.Children.Add(bar);
+            panel.Children.Add(status);
             panel.Children.Add(list);
             Window window = new Window { Title = bigBox ? "Big Box" : "LaunchBox", Width = 600, Height = 400, Content = panel };
             window.ContentRendered += (s, e) => Raise(bigBox ? "BigBoxStartupCompleted" : "LaunchBoxStartupCompleted");
