@@ -62,8 +62,7 @@ namespace LaunchBox
                 StackPanel content = new StackPanel { Orientation = Orientation.Horizontal };
                 content.Children.Add(new Image { Source = BitmapFrame.Create(icon), Width = 16, Height = 16 });
                 content.Children.Add(new TextBlock { Text = item.Caption });
-                Button tools = NewButton(null, item.OnSelected);
-                tools.Content = content;
+                Button tools = NewButton(content, item.OnSelected);
                 tools.Visibility = (bigBox ? item.ShowInBigBox : item.ShowInLaunchBox) ? Visibility.Visible : Visibility.Collapsed;
                 bar.Children.Add(tools);
             }
@@ -102,9 +101,9 @@ namespace LaunchBox
             app.Run(window);
         }
 
-        private static Button NewButton(string text, Action click)
+        private static Button NewButton(object content, Action click)
         {
-            Button button = new Button { Content = text, Margin = new Thickness(4), Padding = new Thickness(8, 2, 8, 2) };
+            Button button = new Button { Content = content, Margin = new Thickness(4), Padding = new Thickness(8, 2, 8, 2) };
             button.Click += (s, e) => click();
             return button;
         }
