@@ -38,8 +38,7 @@ namespace LaunchBox
                 .Where(t => t.IsClass && !t.IsAbstract && pluginTypes.Any(p => p.IsAssignableFrom(t)))
                 .Select(Activator.CreateInstance).ToList();
             List<IBigBoxThemeElementPlugin> themeElements = plugins.OfType<IBigBoxThemeElementPlugin>().ToList();
-            // A plugin's error, such as selecting a game before the setup has saved Settings.xml, is
-            // shown rather than ending the host.
+            // A plugin's error is shown rather than ending the host.
             TextBlock status = new TextBlock { Margin = new Thickness(4) };
             void Raise(string eventType)
             {

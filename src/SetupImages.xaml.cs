@@ -15,6 +15,7 @@ using System.Collections.ObjectModel;
 using Unbroken.LaunchBox.Plugins.Data;
 using Unbroken.LaunchBox.Plugins;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Diagnostics;
 using System.Drawing;
 
@@ -77,9 +78,8 @@ namespace MultiMonitor2022
                 "Game Background", "*Game Controls", "Advertisement Flyer", "Box-Front-Reconstructed", "Fanart-Box-Front", "*Custom Folder"
             };
 
-            // Both parts are compared separately: 13.1 and 13.5 add the option, while 13.0 and
-            // 12.x do not.
-            if (major >= 13 && minor >= 1) gImage.Add("3D Box Model");
+            // 13.1 and every later version add the option, while 13.0 and 12.x do not.
+            if (major > 13 || (major == 13 && minor >= 1)) gImage.Add("3D Box Model");
             gameList.ItemsSource = gImage;
             gameList1.ItemsSource = gImage;
 
@@ -551,11 +551,11 @@ namespace MultiMonitor2022
             setupThemes.Show();
         }
 
-        private void Identify_Displays_Button_Click(object sender, RoutedEventArgs e)
+        private async void Identify_Displays_Button_Click(object sender, RoutedEventArgs e)
         {
-            // The displays are labelled one after another. Each label stays for 1.5 seconds on the
-            // UI thread, so three monitors take about 4.5 seconds, during which this window does
-            // not respond.
+            // The displays are labelled one after another. Each label stays for 1.5 seconds, so
+            // three monitors take about 4.5 seconds. The wait is awaited, so the dispatcher can
+            // draw the label meanwhile.
             for (int i = 0; i < System.Windows.Forms.Screen.AllScreens.Length; i++)
             {
                 Rectangle m = System.Windows.Forms.Screen.AllScreens[i].Bounds;
@@ -575,7 +575,7 @@ namespace MultiMonitor2022
                 s.AllowsTransparency = true;
                 s.Show();
 
-                Thread.Sleep(1500);
+                await Task.Delay(1500);
 
                 s.Close();
             }

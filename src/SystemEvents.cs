@@ -68,7 +68,7 @@ namespace MultiMonitor2022
         public static string gameImage, gameImage2, customFolder, platformImage, categoryImage, playlistImage;
 
         public static ObservableCollection<Platform> customPlatformImages;
-        public static List<string> setupPlatforms;
+        public static List<string> setupPlatforms = new List<string>();
         #endregion public variables
 
         public void OnEventRaised(string eventType)
@@ -368,7 +368,7 @@ namespace MultiMonitor2022
                         Common.Methods.Log("LB2 primary image type does not exist: " + gameImage + "\nUsing LB3 image as a backup: " + secondImage);
                     }
                     if (secondImage == "3Dmodel")
-                        Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(LB2monitor, primeImage, 1, stretch, currentGame, false, Box3Dzoom)));
+                        Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(LB2monitor, secondImage, 1, stretch, currentGame, false, Box3Dzoom)));
                     else
                         Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(LB2monitor, secondImage, 1, stretch, null, false, 3)));
                 }
@@ -484,7 +484,7 @@ namespace MultiMonitor2022
                     Common.Methods.Log("primary image type does not exist: " + gameImage + "\nUsing secondary image as a backup: " + secondImage);
                 }
                 if (secondImage == "3Dmodel")
-                    Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(BB3monitor, primeImage, 1, false, currentGame, false, Box3Dzoom)));
+                    Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(BB3monitor, secondImage, 1, false, currentGame, false, Box3Dzoom)));
                 else
                     Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(BB3monitor, secondImage, 1, false, null, false, 3)));
             }
