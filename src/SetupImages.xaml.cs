@@ -494,7 +494,7 @@ namespace MultiMonitor2022
                 {
                     //Get the monitors
                     string LB_Two = LBmonitor2Number.Text;
-                    string LB_ThreshThree = LBmonitor3Number.Text;
+                    string LB_Three = LBmonitor3Number.Text;
 
                     //-------------------------------------------------------------------------
                     int useMonitor2 = Convert.ToInt32(LB_Two) - 1;
@@ -521,7 +521,7 @@ namespace MultiMonitor2022
                     else //if the user chose to use a LB3
                     {
                         // The same 1-based to 0-based conversion applies to the 3rd monitor.
-                        int useLB3 = Convert.ToInt32(LB_ThreshThree) - 1;
+                        int useLB3 = Convert.ToInt32(LB_Three) - 1;
                         SystemEvents.allGoodLB3 = Methods.CheckMonitors("LB3", useLB3);
                         if (SystemEvents.allGoodLB3)
                         {
@@ -531,7 +531,7 @@ namespace MultiMonitor2022
                         }
                         else
                         {
-                            Methods.Log("Something is screwy with the LB 3rd monitor setting.\n\tIt's set to use monitor #" + LB_ThreshThree + ".");
+                            Methods.Log("Something is screwy with the LB 3rd monitor setting.\n\tIt's set to use monitor #" + LB_Three + ".");
                         }
                     }
                 }//end of if Use LB2
