@@ -70,7 +70,7 @@ namespace MultiMonitor2022
                 }
                 w_test.Show(); // Show the window
                 // The handle exists only once Show has created the native window.
-                hWnd = new WindowInteropHelper(Window.GetWindow(w_test)).Handle;//gets the window handle of the just opened window
+                hWnd = new WindowInteropHelper(w_test).Handle;//gets the window handle of the just opened window
             }
             catch //if anything goes wrong
             {
@@ -96,7 +96,7 @@ namespace MultiMonitor2022
     {
         readonly string ver = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location).ProductVersion;
         public string Caption => "MultiMonitor Setup (v" + ver + ")"; // Get the caption for the menu item.
-        public Image IconImage => (Image)Resource.ResourceManager.GetObject("MultiMonitor")!; // Get the icon image for the menu item.
+        public Image IconImage => Resource.MultiMonitor; // Get the icon image for the menu item.
         public bool ShowInLaunchBox => true; // Determine if the menu item should be shown in LaunchBox.
         public bool ShowInBigBox => false; // Determine if the menu item should be shown in BigBox.
         public bool AllowInBigBoxWhenLocked => false; // Determine if the menu item should be allowed in BigBox when locked.

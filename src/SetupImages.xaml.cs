@@ -58,7 +58,6 @@ namespace MultiMonitor2022
 
             major = FileVersionInfo.GetVersionInfo(path).ProductMajorPart;
             minor = FileVersionInfo.GetVersionInfo(path).ProductMinorPart;
-            string version = FileVersionInfo.GetVersionInfo(path).ProductVersion;
         }
         //===========================================================================
         private void GenerateLists() //used to create the listss of values in the dropdown menus
@@ -331,9 +330,7 @@ namespace MultiMonitor2022
                 }
                 else
                 {
-                    // The loop body returns on the first match, so this works as an "any row uses
-                    // *Custom Folder" test.
-                    foreach (var missing in from Model.Settings.Platform row in custImages.Items where row.Image1 == "*Custom Folder" || row.Image2 == "*Custom Folder" select new { })
+                    if (custImages.Items.Cast<Model.Settings.Platform>().Any(row => row.Image1 == "*Custom Folder" || row.Image2 == "*Custom Folder"))
                     {
                         MyMessageBox.Show("You have a game image set to \"*Custom Folder\" but the folder doesn't exist.", "Folder Does not Exist:", "Either change the image type(s) or select a valid folder");
                         return;
@@ -383,8 +380,8 @@ namespace MultiMonitor2022
                     {
                         // sets the Image1 and Image2 value
                         XElement updateNode = xmlDoc.Descendants("Platform").SingleOrDefault(p => p.Element("Name").Value == row.Name);
-                        updateNode.Element("Image1").Value = (row.Image1);
-                        updateNode.Element("Image2").Value = (row.Image2);
+                        updateNode.Element("Image1").Value = row.Image1;
+                        updateNode.Element("Image2").Value = row.Image2;
                     }
                     else
                     {
@@ -432,7 +429,7 @@ namespace MultiMonitor2022
             // Save the updated XML document
             try
             {
-                xmlDoc.Save(Path.Combine(path));
+                xmlDoc.Save(path);
             }
             catch (Exception ex)
             {
@@ -504,7 +501,7 @@ namespace MultiMonitor2022
                         // Bounds are read only after CheckMonitors approves the index.
                         SystemEvents.LB2monitor = System.Windows.Forms.Screen.AllScreens[useMonitor2].Bounds;
                         Methods.Log(string.Format("\tLB2Mon WxH = {0} x {1}\n\tAll Good 2 = {2}\n",
-                            new object[] { SystemEvents.LB2monitor.Width, SystemEvents.LB2monitor.Height, SystemEvents.allGoodLB2 }));
+                            SystemEvents.LB2monitor.Width, SystemEvents.LB2monitor.Height, SystemEvents.allGoodLB2));
                     }
                     else
                     {
@@ -527,7 +524,7 @@ namespace MultiMonitor2022
                         {
                             SystemEvents.LB3monitor = System.Windows.Forms.Screen.AllScreens[useLB3].Bounds;
                             Methods.Log(string.Format("\tLB3Mon WxH = {0} x {1}\n\tAll Good 3 = {2}\n",
-                                new object[] { SystemEvents.LB3monitor.Width, SystemEvents.LB3monitor.Height, SystemEvents.allGoodLB3}));
+                                SystemEvents.LB3monitor.Width, SystemEvents.LB3monitor.Height, SystemEvents.allGoodLB3));
                         }
                         else
                         {
@@ -623,7 +620,7 @@ namespace MultiMonitor2022
 
             double Box3Dzoom = BoxModelZoom.Value;
 
-            Application.Current.Dispatcher.Invoke(new Action(() => Test.OpenWindow(LB2monitor, primeImage, 1, stretch1, aGame, false, Box3Dzoom)));
+            Application.Current.Dispatcher.Invoke(() => Test.OpenWindow(LB2monitor, primeImage, 1, stretch1, aGame, false, Box3Dzoom));
         }
 
         private void CloseTest_Click(object sender, RoutedEventArgs e)
@@ -654,8 +651,7 @@ namespace MultiMonitor2022
 
                 if (dlg.ShowDialog() == CommonFileDialogResult.Ok)
                 {
-                    string folderName = dlg.FileName;
-                    InputTextBox.Text = folderName;
+                    InputTextBox.Text = dlg.FileName;
                 }
 
                 // The window is brought back to the front after the folder dialog closes, whether

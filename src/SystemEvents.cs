@@ -211,8 +211,7 @@ namespace MultiMonitor2022
                         break;
 
                     case "Playlist":
-                        var x = PluginHelper.DataManager.GetAllPlaylists();
-                        var playlist = x.Where(r => r.Name == selectedFilterValue).FirstOrDefault();
+                        var playlist = PluginHelper.DataManager.GetAllPlaylists().Where(r => r.Name == selectedFilterValue).FirstOrDefault();
                         imageFile = Common.Methods.GetPlaylistImage(playlist, playlistImage);
                         break;
                 }
@@ -294,7 +293,7 @@ namespace MultiMonitor2022
 
                     // A platform listed in the settings' custom platforms uses its own image
                     // types. Any other platform uses the global Game and Game2 types.
-                    platform = (currentGame.Platform);
+                    platform = currentGame.Platform;
                     Common.Methods.Log("\nGame: " + currentGame.Title + "\tGame Platform: " + platform);
 
                     if (setupPlatforms.Contains(platform))
@@ -354,11 +353,11 @@ namespace MultiMonitor2022
                     Common.Methods.Log("LB2 imageFile= " + primeImage);
                     if (primeImage == "3Dmodel")
                     {
-                        Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(LB2monitor, primeImage, 1, stretch, currentGame, false, Box3Dzoom)));
+                        Application.Current.Dispatcher.Invoke(() => Common.Methods.OpenWindow(LB2monitor, primeImage, 1, stretch, currentGame, false, Box3Dzoom));
                     }
                     else
                     {
-                        Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(LB2monitor, primeImage, 1, stretch, null, false, 3)));
+                        Application.Current.Dispatcher.Invoke(() => Common.Methods.OpenWindow(LB2monitor, primeImage, 1, stretch, null, false, 3));
                     }
                 }
                 else if (!UseLB3 && (File.Exists(secondImage) || secondImage == "3Dmodel"))
@@ -368,9 +367,9 @@ namespace MultiMonitor2022
                         Common.Methods.Log("LB2 primary image type does not exist: " + gameImage + "\nUsing LB3 image as a backup: " + secondImage);
                     }
                     if (secondImage == "3Dmodel")
-                        Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(LB2monitor, secondImage, 1, stretch, currentGame, false, Box3Dzoom)));
+                        Application.Current.Dispatcher.Invoke(() => Common.Methods.OpenWindow(LB2monitor, secondImage, 1, stretch, currentGame, false, Box3Dzoom));
                     else
-                        Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(LB2monitor, secondImage, 1, stretch, null, false, 3)));
+                        Application.Current.Dispatcher.Invoke(() => Common.Methods.OpenWindow(LB2monitor, secondImage, 1, stretch, null, false, 3));
                 }
                 else
                 {
@@ -390,7 +389,7 @@ namespace MultiMonitor2022
                 {
                     Common.Methods.Log("LB3 imageFile= " + secondImage);
 
-                    Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(LB3monitor, secondImage, 2, false, null, false, 3)));
+                    Application.Current.Dispatcher.Invoke(() => Common.Methods.OpenWindow(LB3monitor, secondImage, 2, false, null, false, 3));
                 }
                 else
                 {
@@ -473,9 +472,9 @@ namespace MultiMonitor2022
                 Common.Methods.Log("imageFile= " + primeImage);
                 if (primeImage == "3Dmodel")
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(BB3monitor, primeImage, 1, false, currentGame, false, Box3Dzoom)));
+                    Application.Current.Dispatcher.Invoke(() => Common.Methods.OpenWindow(BB3monitor, primeImage, 1, false, currentGame, false, Box3Dzoom));
                 }
-                else Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(BB3monitor, primeImage, 1, false, null, false, 3)));
+                else Application.Current.Dispatcher.Invoke(() => Common.Methods.OpenWindow(BB3monitor, primeImage, 1, false, null, false, 3));
             }
             else if (allGoodBB3 && (File.Exists(secondImage) || secondImage == "3Dmodel"))
             {
@@ -484,9 +483,9 @@ namespace MultiMonitor2022
                     Common.Methods.Log("primary image type does not exist: " + gameImage + "\nUsing secondary image as a backup: " + secondImage);
                 }
                 if (secondImage == "3Dmodel")
-                    Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(BB3monitor, secondImage, 1, false, currentGame, false, Box3Dzoom)));
+                    Application.Current.Dispatcher.Invoke(() => Common.Methods.OpenWindow(BB3monitor, secondImage, 1, false, currentGame, false, Box3Dzoom));
                 else
-                    Application.Current.Dispatcher.Invoke(new Action(() => Common.Methods.OpenWindow(BB3monitor, secondImage, 1, false, null, false, 3)));
+                    Application.Current.Dispatcher.Invoke(() => Common.Methods.OpenWindow(BB3monitor, secondImage, 1, false, null, false, 3));
             }
             else
             {
@@ -510,30 +509,28 @@ namespace MultiMonitor2022
         /// </summary>
         private string GetPlatCatPlayImage()
         {
-            string imageFile = string.Empty;
             string selectedFilterValue = PluginHelper.StateManager.GetSelectedPlatform().Name;
-            var typeName = (PluginHelper.StateManager.GetSelectedPlatform()).GetType().Name;
+            var typeName = PluginHelper.StateManager.GetSelectedPlatform().GetType().Name;
 
             switch (typeName)
             {
                 case "Platform":
                     Common.Methods.Log("Platform: " + selectedFilterValue);
-                    return imageFile = Common.Methods.GetPlatformImage(PluginHelper.DataManager.GetPlatformByName(selectedFilterValue), platformImage);
+                    return Common.Methods.GetPlatformImage(PluginHelper.DataManager.GetPlatformByName(selectedFilterValue), platformImage);
 
                 case "PlatformCategory":
                     Common.Methods.Log("PlatformCategory: " + selectedFilterValue);
-                    return imageFile = Common.Methods.GetCategoryImage(PluginHelper.DataManager.GetPlatformCategoryByName(selectedFilterValue), categoryImage);
+                    return Common.Methods.GetCategoryImage(PluginHelper.DataManager.GetPlatformCategoryByName(selectedFilterValue), categoryImage);
 
                 case "Playlist":
                     Common.Methods.Log("Playlist: " + selectedFilterValue);
-                    var x = PluginHelper.DataManager.GetAllPlaylists();
                     // Returns the first playlist with a matching name whose image file exists. If
                     // none has one, the result is null, so callers close the windows.
-                    return imageFile = (from r in x where r.Name == selectedFilterValue
+                    return (from r in PluginHelper.DataManager.GetAllPlaylists() where r.Name == selectedFilterValue
                             where File.Exists(Common.Methods.GetPlaylistImage(r, playlistImage))
                             select Common.Methods.GetPlaylistImage(r, playlistImage)).FirstOrDefault();
             }
-            return imageFile;
+            return string.Empty;
         }
 
         /// <summary>
